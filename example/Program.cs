@@ -134,6 +134,6 @@ public static class Program
 			game.levelController.currentLevelState, game.CoinsEarned, car.backflips,
 			string.Join (", ", UnityEngine.Object.FindObjectsOfType<AudioSource> ().Where (s => s.isPlaying).Select (s => string.Format ("{0} (vol {1:F2}, pitch {2:F2})", s.clip.name, s.volume, s.pitch))),
 			string.Join (", ", UnityEngine.Object.FindObjectsOfType<ParticleSystem> ().Where (p => p.enableEmission).Select (p => p.name)),
-			string.Join (", ", UnityEngine.Object.FindObjectsOfType<UILabel> ().Select (l => l.name + "=" + l.text)));
+			string.Join (", ", UnityEngine.Object.FindObjectsOfType<UILabel> ().Select (l => l.name + "=" + l.text + (l.color.a < 1f ? string.Format (" (alpha {0:F2})", l.color.a) : ""))));
 	}
 }

@@ -20,5 +20,6 @@ public class AnimatorController : MonoBehaviour
     
     public void Idle()
     {
+        vehicleAnimator.Play("Idle");
     }
 }

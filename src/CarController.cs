@@ -787,6 +787,8 @@ public class CarController : MonoBehaviour
 	public void RefillFuel ()
 	{
 		currentFuel = maxFuel;
+		// avisamos de que el fuel vuelve a estar alto
+		onHighFuel ();
 	}
 
 	// función que aplica nitro al coche

@@ -158,8 +158,11 @@ public class ParticleSystemController : MonoBehaviour
 	
 	// función que desactiva el humo de poco fuel
 	public void DisableSmoke (){
-		// Unsubscribing lets ToggleLowFuel subscribe again later without adding a second copy.
+		// Swaps back to the low-fuel listener, so the smoke shows again the next time fuel runs low;
+		// removing it first keeps a single copy when this also runs on losing the game.
 		car.onHighFuel -= DisableSmoke;
+		car.onLowFuel -= ToggleLowFuel;
+		car.onLowFuel += ToggleLowFuel;
 		accelerationParticles.XStop();
 		onLowFuelParticles.XStop();
 	}

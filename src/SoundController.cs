@@ -149,10 +149,12 @@ public class SoundController : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Only mutes the engine source; Update keeps playing it at zero volume.
+	/// Mutes and destroys the engine source; the null checks in Update and CheckCarState then leave
+	/// the engine silent.
 	/// </summary>
 	void DestroySoundEngine(){
 		engineAudioSource.volume=0;
+		Destroy(engineAudioSource.gameObject);
 	}
 
 	public void PlayExplodeCar(){
