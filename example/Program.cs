@@ -17,16 +17,16 @@ public static class Program
 		Host.Reset ();
 		Host.sceneBuilder = Level.Build;
 		Level.Build ("Level");
-		Step ();
+		// el coche se asienta en la carretera
+		Hold (0.1f, null);
 		Console.WriteLine (State ());
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
-			string[] words = line.Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 0 || words[0].StartsWith ("#")) {
+			if (line.Trim ().Length == 0 || line.Trim ().StartsWith ("#")) {
 				continue;
 			}
 			try {
-				Run (words);
+				Command (line);
 			} catch (Exception e) {
 				Console.WriteLine ("! " + e.Message);
 			}
@@ -36,8 +36,10 @@ public static class Program
 
 	static float Number (string[] words, int index) { return float.Parse (words[index], CultureInfo.InvariantCulture); }
 
-	static void Run (string[] words)
+	// una orden del jugador, como las que lee Main
+	public static void Command (string line)
 	{
+		string[] words = line.Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		CarController car = SingletonManager.Instance.carController;
 		switch (words[0]) {
 		case "gas":
