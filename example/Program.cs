@@ -105,7 +105,8 @@ public static class Program
 		lift = turnPerFrame = 0f;
 		Vector3 position = car.transform.position;
 		car.transform.position = new Vector3 (position.x, ground, position.z);
-		Step ();
+		// las ruedas tocan la carretera en el frame siguiente
+		Hold (0.04f, null);
 	}
 
 	// un frame del motor: el salto coloca el coche y la carretera lo sostiene
