@@ -20,6 +20,7 @@ public class AppEventHandler : MonoBehaviour
 	{
 		AppEventHandlerData data = AppEventHandlerData.Instance;
 		CoinPurchasesManager coinsManager = SingletonManager.Instance.coinsPurchasesManager;
+		int car = CarIndex (productId);
 
 		if (productId == data.StackOfCoinsId) {
 			coinsManager.PurchaseFirstPackCoins ();
@@ -29,18 +30,19 @@ public class AppEventHandler : MonoBehaviour
 			coinsManager.PurchaseThirdPackCoins ();
 		} else if (productId == data.DoubleCoinsId) {
 			coinsManager.PurchaseX2Coins ();
-		} else if (CarIndex (productId) != 0) {
-			SingletonManager.Instance.carPurchasesManager.PurchaseCar (CarIndex (productId));
+		} else if (car != 0) {
+			SingletonManager.Instance.carPurchasesManager.PurchaseCar (car);
 		}
 	}
 
 	// la tienda avisa de una devolución
 	void OnProductRefunded (string productId)
 	{
+		int car = CarIndex (productId);
 		if (productId == AppEventHandlerData.Instance.DoubleCoinsId) {
 			SingletonManager.Instance.coinsPurchasesManager.RefundX2Coins ();
-		} else if (CarIndex (productId) != 0) {
-			SingletonManager.Instance.carPurchasesManager.RefundCar (CarIndex (productId));
+		} else if (car != 0) {
+			SingletonManager.Instance.carPurchasesManager.RefundCar (car);
 		}
 	}
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly List<Timer> invokes = new List<Timer> ();
 		static readonly List<Timer> coroutines = new List<Timer> ();
 		static readonly List<Timer> destroys = new List<Timer> ();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo> ();
 		static double time, levelTime;
 		static int frameCount;
 		static string pendingScene;
@@ -210,7 +210,7 @@ namespace UnityEngine
 		internal static bool Call (MonoBehaviour target, string name, object value, out object result)
 		{
 			result = null;
-			string key = target.GetType ().FullName + "." + name + ":" + value?.GetType ().Name;
+			var key = (target.GetType (), name, value?.GetType ());
 			MethodInfo m;
 			if (!methods.TryGetValue (key, out m)) {
 				m = methods[key] = Find (target.GetType (), name, value);
