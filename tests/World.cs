@@ -16,6 +16,7 @@ public static class World
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Application.persistentDataPath = Path.Combine (Path.GetTempPath (), "game-tests");
+		Directory.CreateDirectory (Application.persistentDataPath);
 		Application.platform = platform;
 		Bridge.TestReset ();
 		Host.Reset ();
