@@ -128,14 +128,15 @@ public class WheelController : MonoBehaviour {
 	/// <summary>
 	/// This is one-way: the wheel stops simulating, detaches from the car and becomes a free
 	/// rigidbody. It takes the car body's velocity at its position so it does not stop dead. The
-	/// order matters because the parent is read before it is cleared.
+	/// order matters because the parent is read before it is cleared, and a kinematic body ignores
+	/// the velocity it is given.
 	/// </summary>
 	public void Break(){
 		wheelColl.enabled = false;
 		enabled = false;
+		wheelRigidBody.isKinematic = false;
 		wheelRigidBody.velocity=transform.parent.GetComponentInParent<Rigidbody>().GetPointVelocity(wheelRigidBody.position);
 		transform.parent =null;
-		wheelRigidBody.isKinematic = false;
 		wheelRigidBody.useGravity = true;
 		wheelRigidBody.AddForce(-100*wheelColl.transform.up);
 		sphereCollider.enabled = true;

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 using static World;
 
@@ -30,6 +31,7 @@ public class DamageTests
 	public void TopHitKillsOnceWithExplosionRagdollAndLooseWheels ()
 	{
 		CarController car = Play ();
+		Do ("speed 10");
 		Do ("hit top");
 		Assert.Equal (0, car.GetComponent<HealthController> ().CurrentLifePoints);
 		Assert.Equal (LevelController.LevelState.loseGame, Game.levelController.currentLevelState);
@@ -40,6 +42,8 @@ public class DamageTests
 		Assert.Equal (920, car.myRB.mass);
 		Assert.Null (car.BLWheel.transform.parent);
 		Assert.False (car.BLWheel.wheelColl.enabled);
+		// la rueda suelta sale con la velocidad del coche
+		Assert.Equal (10, car.BLWheel.GetComponent<Rigidbody> ().velocity.x, 0);
 		Assert.Equal (1, Sounds ("explosion"));
 		car.GetComponent<HealthController> ().Die ();
 		car.SwitchCarState (CarController.CarState.broken);

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics components: Rigidbody keeps velocity, angular velocity,
-// mass and centre of mass, and AddForce/AddTorque change them by the ForceMode's rule; nothing is
-// integrated, collided or pulled by gravity (the host places objects). Physics.Raycast tests box
-// colliders; a WheelCollider is grounded while ground lies within radius + suspensionDistance below.
+// mass and centre of mass, and AddForce/AddTorque change them by the ForceMode's rule; a kinematic
+// body ignores forces and a velocity set on it, as in the engine; nothing is integrated, collided
+// or pulled by gravity (the host places objects). Physics.Raycast tests box colliders; a
+// WheelCollider is grounded while ground lies within radius + suspensionDistance below.
 using System;
 using System.Linq;
 
@@ -26,7 +27,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
+		Vector3 linearVelocity;
 		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public Vector3 centerOfMass;
@@ -36,6 +37,15 @@ namespace UnityEngine
 		public bool useGravity = true;
 
 		public Vector3 position { get { return transform.position; } }
+
+		public Vector3 velocity {
+			get { return linearVelocity; }
+			set {
+				if (!isKinematic) {
+					linearVelocity = value;
+				}
+			}
+		}
 
 		static Vector3 Change (Vector3 amount, ForceMode mode, float mass)
 		{
