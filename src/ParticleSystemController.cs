@@ -81,8 +81,9 @@ public class ParticleSystemController : MonoBehaviour
 		accelerationParticles.XStop();
 	
 		// A timed nitro restarts the effects, so a new boost resets them rather than being
-		// ignored.
+		// ignored, and the earlier boost's pending stops are cancelled.
 		if(duration > 0){
+			CancelInvoke();
 			DisableNitroSparks();
 			DisableNitroSmoke();
 		}

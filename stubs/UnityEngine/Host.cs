@@ -138,6 +138,11 @@ namespace UnityEngine
 			invokes.Add (new Timer { owner = owner, method = method, due = time + delay });
 		}
 
+		internal static void CancelInvokes (MonoBehaviour owner)
+		{
+			invokes.RemoveAll (t => t.owner == owner);
+		}
+
 		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			Timer t = new Timer { owner = owner, routine = routine, method = name };

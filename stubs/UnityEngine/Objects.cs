@@ -174,6 +174,7 @@ namespace UnityEngine
 		internal bool started;
 
 		public void Invoke (string methodName, float time) { Host.Schedule (this, methodName, time); }
+		public void CancelInvoke () { Host.CancelInvokes (this); }
 		public void StartCoroutine (IEnumerator routine) { Host.StartCoroutine (this, routine, null); }
 
 		public void StartCoroutine (string methodName, object value = null)
