@@ -352,6 +352,7 @@ public class CarController : MonoBehaviour
 			if (!accelerating) {
 				// seteamos el tiempo inicial y booleanos
 				startingTime = Time.time;
+				motor = 0;
 				accelerating = true;
 				reversing = false;
 			}
@@ -394,6 +395,7 @@ public class CarController : MonoBehaviour
 			if (!accelerating) {
 				// seteamos tiempo de aceleración inicial y booleanos
 				startingTime = Time.time;
+				motor = 0;
 				accelerating = true;
 				reversing = false;
 			}
@@ -474,6 +476,7 @@ public class CarController : MonoBehaviour
 			if (!reversing) {
 				// seteamos los valores de tiempo inicial
 				startingTime = Time.time;
+				motor = 0;
 				accelerating = false;
 				reversing = true;
 			}
@@ -513,6 +516,7 @@ public class CarController : MonoBehaviour
 			if (!reversing) {
 				// seteamos los valores de tiempo inicial
 				startingTime = Time.time;
+				motor = 0;
 				accelerating = false;
 				reversing = true;
 			}
