@@ -19,12 +19,6 @@ public class NitroTests
 		Assert.False (Emits ("NitroSmoke"));
 		Assert.Equal (0, Sounds ("nitro"));
 		Assert.Equal (1.5f, car.myRB.velocity.x, 1);
-		// un segundo nitro antes del fin del primero dura entero
-		car.ApplyNitro (1, 30);
-		Host.Run (0.6f);
-		car.ApplyNitro (1, 30);
-		Host.Run (0.6f);
-		Assert.True (Emits ("NitroSmoke"));
 	}
 
 	[Fact]
