@@ -914,9 +914,9 @@ public class CarController : MonoBehaviour
 	// función que calcula el ángulo entre dos vectores
 	private float signedXYAngle (Vector3 a, Vector3 b)
 	{
-		// The Z part of a×b is sin of the signed angle for unit vectors; 57.29578 converts radians
-		// to degrees. The result stays within ±90°, so large per-frame turns are clipped.
-		return (Mathf.Asin (a.x * b.y - b.x * a.y) * 57.29578f);
+		// The Z part of a×b is sin of the signed angle for unit vectors; Mathf.Rad2Deg converts
+		// radians to degrees. The result stays within ±90°, so large per-frame turns are clipped.
+		return (Mathf.Asin (a.x * b.y - b.x * a.y) * Mathf.Rad2Deg);
 	}
 	
 	// función que comprueba si el coche ha girado 
