@@ -926,17 +926,17 @@ public class CarController : MonoBehaviour
 		float angle = signedXYAngle (Vector3.right, transform.forward);
 		// Subtracts the summed air rotation from the current heading; beyond ±270° counts as a
 		// full flip. For example -700 is below -630 and counts 2 flips.
-		float dot = angle - totalRotation;
+		float turnedAngle = angle - totalRotation;
 		
 		// si el coche ha girado más de 270 grados en un sentido
-		if (dot > 270f) {
+		if (turnedAngle > 270f) {
 
 			// le seteamos al coche que ha realizado un giro
 			numOfBackFlips = -1;
 		// si el coche ha girado más de 270 grados en el otro sentido
-		} else if (dot < -270f) {
+		} else if (turnedAngle < -270f) {
 			// si el coche ha dado más de una vuelta y media
-			if(dot<-630){
+			if(turnedAngle<-630){
 				numOfBackFlips = 2;
 			}
 			
