@@ -1002,7 +1002,7 @@ public class CarController : MonoBehaviour
 		if(ragdoll)
 		{
 			// instanciamos el ragdoll
-			GameObject spawnedRagdoll = Instantiate(ragdoll, transform.position, transform.rotation) as GameObject;
+			GameObject spawnedRagdoll = Instantiate(ragdoll, transform.position, transform.rotation);
 			// aplicamos una fuerza al ragdoll
 			spawnedRagdoll.GetComponentInChildren<Rigidbody>().AddForce(new Vector3(10000, 10000, -20000));
 			
