@@ -55,7 +55,6 @@ public class WheelController : MonoBehaviour {
 	void WheelPosition(){
 		RaycastHit hit = new RaycastHit();
 		
-		Vector3 dir = Vector3.zero;
 		// The ray only tests layer 0 and reaches the wheel radius plus the suspension length, so
 		// the road counts as ground only within the suspension range.
 		int layerMask =1;
