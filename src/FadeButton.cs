@@ -17,7 +17,7 @@ public class FadeButton : UIButton {
 
 	// Use this for initialization
 	void Start () {
-		pressedColor =new Color(0.5f,0.5f,0.5f,1);
+		pressedColor =Color.grey;
 		unPressedColor = defaultColor;
 		Invoke("SwitchOffCanPress",timeToHide);
 	}
