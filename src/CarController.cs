@@ -574,7 +574,7 @@ public class CarController : MonoBehaviour
 	{
 		// The previous placement is kept so that take-off and landing transitions can be detected
 		// below.
-		WheelsPlace temp = currentWheelsPlace;
+		WheelsPlace previousWheelsPlace = currentWheelsPlace;
 		// comprobamos el tipo de vehículo
 		switch (vehicleTypeDrive) {
 		// tipo de vehículo 4x4
@@ -617,7 +617,7 @@ public class CarController : MonoBehaviour
 		// si el coche está en el aire
 		if (currentWheelsPlace == WheelsPlace.flying) {
 			// si no estaba en el aire en el update anterior
-			if (temp != WheelsPlace.flying) {
+			if (previousWheelsPlace != WheelsPlace.flying) {
 				// guardamos el tiempo en el que el coche ha comenzado a volar
 				startAirTime = Time.timeSinceLevelLoad;
 				// guardamos el front del vector del objeto
@@ -639,7 +639,7 @@ public class CarController : MonoBehaviour
 				anim.SetBool("Jump", false);
 			}
 			// si estaba en el aire en el update anterior el tiempo suficiente
-			if (temp == WheelsPlace.flying && airTime > timeBeforeLanding) {
+			if (previousWheelsPlace == WheelsPlace.flying && airTime > timeBeforeLanding) {
 				checkIfBackFlip ();
 				firstWheelLandingTime = Time.timeSinceLevelLoad;
 				// llamamos al callback 
@@ -664,7 +664,7 @@ public class CarController : MonoBehaviour
 		// si está en un estado intermedio
 		} else  {
 			// si estaba en el aire en el update anterior el tiempo suficiente
-			if (temp == WheelsPlace.flying && airTime > timeBeforeLanding) {
+			if (previousWheelsPlace == WheelsPlace.flying && airTime > timeBeforeLanding) {
 				checkIfBackFlip ();
 				perfectLanding = false;
 				
